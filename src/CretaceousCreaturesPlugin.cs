@@ -91,8 +91,8 @@ namespace CretaceousCreatures
                 var sound19 = ItemManager.PrefabManager.RegisterPrefab("dino", "sfx_trex_attack", "assets");
                 // The footstep effects are registered alongside the sounds, so the creature prefab
                 // can look them up by name when its feet hit the ground.
-                var abc1 = ItemManager.PrefabManager.RegisterPrefab("dino", "vfx_trex_footstep", "assets");
-                var abc = ItemManager.PrefabManager.RegisterPrefab("dino", "sfx_trex_footstep", "assets");
+                var footstepEffect = ItemManager.PrefabManager.RegisterPrefab("dino", "vfx_trex_footstep", "assets");
+                var footstepSound = ItemManager.PrefabManager.RegisterPrefab("dino", "sfx_trex_footstep", "assets");
 
                 var sound24 = ItemManager.PrefabManager.RegisterPrefab("dino", "sfx_pachy_alerted", "assets");
                 var sound25 = ItemManager.PrefabManager.RegisterPrefab("dino", "sfx_pachy_idle", "assets");
